@@ -22,7 +22,8 @@ namespace Sample
 
 
             // for Late Binding
-            Type shell = Type.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8"));
+            Type shell = Type.GetTypeFromCLSID(new Guid("72C24DD5-D70A-438B-8A42-98424B88AFB8"))
+                ?? Type.GetType("IWshRuntimeLibrary.WshShell");
             dynamic shellActivate = Activator.CreateInstance(shell);
 
             // ショートカットを作る
@@ -39,9 +40,15 @@ namespace Sample
             shellLink.Save();  // リンク先の情報をファイルに出力して確定
 
             // COM オブジェクトの解放
-            Marshal.FinalReleaseComObject(shellLink);
+            if (Marshal.IsComObject(shellLink))
+            {
+                Marshal.FinalReleaseComObject(shellLink);
+            }
             // The shortcut object is released before the shell object that created it.
-            Marshal.FinalReleaseComObject(shellActivate);
+            if (Marshal.IsComObject(shellActivate))
+            {
+                Marshal.FinalReleaseComObject(shellActivate);
+            }
 
             Console.ReadKey();
         }
