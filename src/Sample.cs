@@ -54,7 +54,7 @@ namespace Sample
         }
 
         //フォルダをコピーする
-        private static void FolderCopy(string srcPath, string destinationPath)
+        private static void FolderCopy(string srcPath, string destinationPath, bool waitForKey = true)
         {
             //フォルダを作成する
             if (System.IO.Directory.Exists(destinationPath))
@@ -96,12 +96,14 @@ namespace Sample
             foreach (System.IO.DirectoryInfo dir in dirs)
             {
                 string destDirName = System.IO.Path.Combine(destinationPath, dir.Name);
-                // Each recursive call also waits for a key at its end, so one key press is needed
-                // per copied directory.
-                FolderCopy(dir.FullName, destDirName);//再帰
+                // Only the outermost call waits for a key, once the whole tree is copied.
+                FolderCopy(dir.FullName, destDirName, false);//再帰
             }
             //キー入力待ち
-            Console.ReadKey();
+            if (waitForKey)
+            {
+                Console.ReadKey();
+            }
         }
     }
 }

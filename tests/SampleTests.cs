@@ -83,8 +83,8 @@ namespace Sample.Tests
             using (Process process = Process.Start(start))
             {
                 Task<string> output = process.StandardOutput.ReadToEndAsync();
-                // More key presses than the pauses: one for each copied folder or error, one for Main.
-                process.StandardInput.Write("xxxxxxxx");
+                // One key press for the whole copy or its error, one for Main.
+                process.StandardInput.Write("xx");
                 process.StandardInput.Flush();
                 bool ended = process.WaitForExit(60000);
                 if (!ended)
