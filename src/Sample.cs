@@ -14,7 +14,7 @@ namespace Sample
             // リンク先
             var linkFolderPath = @"C:\clich\conpass\startdazn";
             // 作成先、ショートカット名
-            string WshShell_path = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory), "dazn.lnk");
+            string shortcutPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.DesktopDirectory), "dazn.lnk");
 
             // リンク先
             var srcPath = @"C:\clich\conpass\startdazn\startdazn.exe";
@@ -27,7 +27,7 @@ namespace Sample
             dynamic shellActivate = Activator.CreateInstance(shell);
 
             // ショートカットを作る
-            dynamic shellLink = shellActivate.CreateShortcut(WshShell_path);
+            dynamic shellLink = shellActivate.CreateShortcut(shortcutPath);
 
             shellLink.TargetPath = @srcPath;  // ショートカットのリンク先
             shellLink.IconLocation = linkFolderPath + "\\dazn.ico";  // 使うアイコン
