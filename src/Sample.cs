@@ -29,7 +29,7 @@ namespace Sample
             // ショートカットを作る
             dynamic shellLink = shellActivate.CreateShortcut(shortcutPath);
 
-            shellLink.TargetPath = @srcPath;  // ショートカットのリンク先
+            shellLink.TargetPath = srcPath;  // ショートカットのリンク先
             shellLink.IconLocation = linkFolderPath + "\\dazn.ico";  // 使うアイコン
             shellLink.WorkingDirectory = linkFolderPath;  // 作業用フォルダ
             shellLink.WindowStyle = 1;    // ウィンドウスタイル(1:通常、3:最大化、7:最小化)
